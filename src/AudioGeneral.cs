@@ -33,4 +33,21 @@ public partial class AudioGeneral : MonoBehaviour
     public static void Static_RandomClick(){
         Static_Click(UnityEngine.Random.Range(0, 3));
     }
+
+    // type 0-2 plays Hover_1..Hover_3, as UISound_Bt maps its soundNumber.
+    public static void Static_Hover(int type){
+        Source().PlayOneShot(AudioManager.GetAudioClip("Hover_" + (type + 1)));
+    }
+
+    public static void Static_Click(int type){
+        Source().PlayOneShot(AudioManager.GetAudioClip("ClickIda_" + (type + 1)));
+    }
+
+    // The AudioSource on the AudioManager's object, added the first time it is needed.
+    private static AudioSource Source(){
+        var source = AudioManager.Instance.GetComponent<AudioSource>();
+        if (source == null)
+            source = AudioManager.Instance.gameObject.AddComponent<AudioSource>();
+        return source;
+    }
 }
