@@ -184,7 +184,7 @@ public static class Scenes
             move.pos1.position = new Vector3(-5, y, 0);
             move.pos2 = New(name + "Pos2", null).transform;
             move.pos2.position = new Vector3(5, y, 0);
-            move.speed = 0.25f;
+            move.speed = 0.5f;
             move.faceMovementDirection = true;
         }
     }

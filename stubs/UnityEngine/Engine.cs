@@ -37,10 +37,8 @@ namespace UnityEngine
         {
             now = ++frames * (double)Frame;
             SceneManager.Complete();
-            var live = objects.ToArray();
-            foreach (var mb in Behaviours(live))
-                if (mb && mb.isActiveAndEnabled && !mb.started) { mb.started = true; Send(mb, "Start"); }
-            foreach (var mb in Behaviours(live))
+            StartPass();
+            foreach (var mb in Behaviours())
                 if (mb && mb.isActiveAndEnabled && mb.started) Send(mb, "Update");
             Input.buttonDown = null;
             var due = timers.Where(t => t.at <= now + 1e-6).ToList();
@@ -50,10 +48,18 @@ namespace UnityEngine
             Action[] work;
             lock (posted) { work = posted.ToArray(); posted.Clear(); }
             foreach (var w in work) Try(w);
+            // What this frame turned on has had Start before the next frame's input.
+            StartPass();
         }
 
-        private static IEnumerable<MonoBehaviour> Behaviours(GameObject[] live) =>
-            live.SelectMany(o => o.components.ToArray()).OfType<MonoBehaviour>();
+        private static void StartPass()
+        {
+            foreach (var mb in Behaviours())
+                if (mb && mb.isActiveAndEnabled && !mb.started) { mb.started = true; Send(mb, "Start"); }
+        }
+
+        private static IEnumerable<MonoBehaviour> Behaviours() =>
+            objects.ToArray().SelectMany(o => o.components.ToArray()).OfType<MonoBehaviour>();
 
         internal static void After(float seconds, Action action) => timers.Add((now + Math.Max(seconds, 0.001), action));
 
