@@ -124,7 +124,7 @@ public static class Host
         var sprite = o.GetComponent<Image>()?.sprite ?? o.GetComponent<SpriteRenderer>()?.sprite;
         if (sprite != null) line += " sprite=" + sprite.name;
         if (o.GetComponent<SpriteRenderer>() is SpriteRenderer r) line += " order=" + r.sortingOrder;
-        if (o.GetComponent<CanvasGroup>() is CanvasGroup g) line += $" alpha={g.alpha.ToString(CultureInfo.InvariantCulture)} interactable={g.interactable}";
+        if (o.GetComponent<CanvasGroup>() is CanvasGroup g) line += $" alpha={g.alpha.ToString("0.###", CultureInfo.InvariantCulture)} interactable={g.interactable}";
         if (o.GetComponent<Slider>() is Slider s) line += " value=" + s.value.ToString(CultureInfo.InvariantCulture);
         if (o.GetComponent<Toggle>() is Toggle toggle) line += " isOn=" + toggle.isOn;
         Console.WriteLine(line);

@@ -102,13 +102,14 @@ public class GameTests
         Assert.Contains("[audio] sfx_ui_menu_click_ida_01", Run("exit creditsBt", "wait 0.2", "click creditsBt"));
         Assert.Equal(1f, Obj("creditsBt").transform.localScale.x, 3);
 
-        Get<Button>("quitBt").interactable = false;
-        Assert.DoesNotContain("[audio]", Run("enter quitBt", "click quitBt"));
-        Assert.Equal(1f, Obj("quitBt").transform.localScale.x);
+        Get<Button>("backCreditsBt").interactable = false;
+        Assert.DoesNotContain("[audio]", Run("enter backCreditsBt", "click backCreditsBt"));
+        Assert.Equal(1f, Obj("backCreditsBt").transform.localScale.x);
 
         Assert.Contains("[audio] sfx_ui_menu_hover_02", Run("call menuManager Bt_HoverSounds 2"));
         Assert.Contains("[audio] sfx_ui_menu_click_volta_03", Run("call menuManager Bt_ClickSounds 3"));
-        Assert.Matches(@"\[audio\] sfx_ui_menu_hover_0[1-3]", Run("call audioGeneral Static_RandomHover"));
+        output.GetStringBuilder().Clear();
+        Assert.Contains($"[audio] sfx_ui_menu_hover_0{AudioGeneral.Static_RandomHover() + 1}", output.ToString());
         Assert.Matches(@"\[audio\] sfx_ui_menu_click_ida_0[1-3]", Run("call audioGeneral Static_RandomClick"));
     }
 
