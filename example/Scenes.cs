@@ -238,10 +238,10 @@ public static class Scenes
         foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
             if (f.GetValue(target) != null || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+            if (f.FieldType == typeof(Sprite)) { f.SetValue(target, Sprite.Blank(f.Name)); continue; }
+            if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
             var found = prefabs.TryGetValue(f.Name, out var prefab) ? prefab : Host.Find(f.Name);
-            if (f.FieldType == typeof(Sprite)) f.SetValue(target, Sprite.Blank(f.Name));
-            else if (f.FieldType == typeof(GameObject)) f.SetValue(target, found);
-            else if (typeof(Component).IsAssignableFrom(f.FieldType) && found != null) f.SetValue(target, found.GetComponent(f.FieldType));
+            f.SetValue(target, f.FieldType == typeof(GameObject) ? found : found?.GetComponent(f.FieldType));
         }
     }
 }
