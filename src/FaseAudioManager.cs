@@ -38,10 +38,10 @@ public class FaseAudioManager : AudioManager
         backgroundAudio.Stop();
         // Ambience is halved here and never restored on this path, so each call lowers it further.
         ambienceAudio.volume /= 2;
-        backgroundAudio.PlayOneShot(GetAudioClip(situation));
-        // The cast applies before the multiply, so a 2.7 s clip waits 2000 ms.
-        if (backgroundAudio.clip)
-            await UniTask.Delay((int) backgroundAudio.clip.length * 1000);
+        var clip = GetAudioClip(situation);
+        backgroundAudio.PlayOneShot(clip);
+        if (clip)
+            await UniTask.Delay((int) (clip.length * 1000));
 
         // The fixed 5000 ms pause runs after the clip; the scene change waits for both delays.
         await UniTask.Delay(5000, cancellationToken: tokenSource.Token);
@@ -59,12 +59,12 @@ public class FaseAudioManager : AudioManager
     {
         backgroundAudio.Stop();
         ambienceAudio.volume /= 2;
-        // PlayOneShot leaves clip unset, so the wait below only runs if a clip was assigned
-        // elsewhere.
-        sfxSounds.PlayOneShot(GetAudioClip(SOLD));
-        if (sfxSounds.clip)
+        // PlayOneShot leaves sfxSounds.clip unset, so the wait below uses the sale sound itself.
+        var clip = GetAudioClip(SOLD);
+        sfxSounds.PlayOneShot(clip);
+        if (clip)
         {
-            await UniTask.Delay((int) sfxSounds.clip.length * 1000, cancellationToken: tokenSource.Token);
+            await UniTask.Delay((int) (clip.length * 1000), cancellationToken: tokenSource.Token);
             if (tokenSource.IsCancellationRequested)
                 return;
         }

@@ -38,7 +38,7 @@ public class PreFaseAudioManager : AudioManager
         backgroundAudio.clip = GetAudioClip(situation);
         backgroundAudio.Play();
         if (backgroundAudio.clip)
-            await UniTask.Delay((int) backgroundAudio.clip.length * 1000, cancellationToken: tokenSource.Token);
+            await UniTask.Delay((int) (backgroundAudio.clip.length * 1000), cancellationToken: tokenSource.Token);
 
         // A failure goes back to the market ambience and stays in the scene; any other situation
         // moves on.

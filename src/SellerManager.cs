@@ -16,6 +16,7 @@ public class SellerManager : MonoBehaviour
     private bool naFase;
     private bool speaking = false;
     private bool _override = false;
+    private int winkingLoop;
     [SerializeField] private Transform primeiroLugar;
     [SerializeField] private Transform segundoLugar;
     [SerializeField] private GameObject sellerChatBox;
@@ -46,18 +47,19 @@ public class SellerManager : MonoBehaviour
     {
         if (sourceImg == null) return;
         if (sourceImg.gameObject == null) return;
+        int loop = ++winkingLoop;
         
         sourceImg.sprite = normal;
         arm.gameObject.SetActive(true);
         await UniTask.Delay(UnityEngine.Random.Range(1000, 2500));
         // The delay may end after a speech has begun or the image has been destroyed, so every
-        // condition is checked again.
-        if (!speaking && !_override)
+        // condition is checked again; a loop that a newer one has replaced stops.
+        if (!speaking && !_override && loop == winkingLoop)
             if (sourceImg != null)
                 if (sourceImg.gameObject != null)
                     sourceImg.sprite = wink;
         await UniTask.Delay(UnityEngine.Random.Range(150, 350));
-        if (!speaking && !_override)
+        if (!speaking && !_override && loop == winkingLoop)
             Winking();
     }
 

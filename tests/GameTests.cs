@@ -222,10 +222,12 @@ public class GameTests
     public void DayOutcome()
     {
         PlayerPrefs.SetString("NOME_JOGADOR", "Ana");
-        var o = Play("Fase1", "call faseAudioManager FaseSituation FaseConcluida true", "call faseAudioManager FaseSituation FaseFalha false", "wait 5.1");
+        var o = Play("Fase1", "call faseAudioManager FaseSituation FaseConcluida true", "call faseAudioManager FaseSituation FaseFalha false", "wait 8.3");
         Assert.Contains("[audio] fan_fase_concluida", o);
+        // The day ends after the whole 3.5 s fanfare and the 5 s pause.
+        Assert.DoesNotContain("[audio] sfx_ui_menu_click_volta_03", o);
         // The second outcome ends while transicao is set: the seller closes the day once, as a good day.
-        Assert.Single(o.Split('\n'), l => l.StartsWith("[audio] sfx_ui_menu_click_volta_03"));
+        Assert.Single(Run("wait 0.3").Split('\n'), l => l.StartsWith("[audio] sfx_ui_menu_click_volta_03"));
         Assert.Contains("Ana", Get<TextMeshProUGUI>("sellerTxt").text);
         Assert.Contains("[audio] feiradebugigangas_mus_tema_mapa", Run("click sellerBt"));
         Assert.True(Obj("mapManager").activeSelf);
@@ -243,7 +245,7 @@ public class GameTests
     public void SalesSounds()
     {
         Play("Fase1");
-        Assert.Contains("[audio] sfx_game_compra_moedas", Run("call faseAudioManager SoldItens"));
+        Assert.Contains("[audio] sfx_game_compra_moedas", Run("call faseAudioManager SoldItens", "wait 1.4"));
         Assert.Equal(1f, Get<AudioSource>("ambienceAudio").volume);
         Assert.Contains("[audio] sfx_game_compra_cancelada", Run("call faseAudioManager WrongItens"));
     }
